@@ -1,0 +1,39 @@
+using UnityEngine;
+using PathologicalGames;
+
+public class CamEvent : MonoBehaviour
+{
+    private GameObject playerModel;
+    private GameObject gameAnchor;
+
+    void OnEnable()
+    {
+        // Only one event camera is kept. The previous one is told to DetachCam, which despawns it.
+        MainFsm.mainCam.gameObject.SetActive(false);
+
+        GameObject tempObj = MainFsm.eventCamControlObj;
+        MainFsm.eventCamControlObj = this.gameObject;
+
+        if (tempObj != null)
+        {
+            tempObj.SendMessage("DetachCam", SendMessageOptions.DontRequireReceiver);
+        }
+
+    }
+
+    void OnDisable()
+    {
+        MainFsm.mainCam.gameObject.SetActive(true);
+
+        // Cleared only if still registered, so a newer event camera's registration survives.
+        if (MainFsm.eventCamControlObj == this.gameObject)
+        {
+            MainFsm.eventCamControlObj = null;
+        }
+    }
+
+    public void DetachCam()
+    {
+        PoolManager.Pools["effect"].Despawn(transform);
+    }
+}
