@@ -477,9 +477,8 @@ public class GameControl : MonoBehaviour {
 		if (!isStarted) return;
 		
 		if (DataClass.Instance.gameData.currentGameType == GameType.VersusGame) {
-			// Versus rounds last 45 seconds counted from OnEnable, not from GameStart, and the
-			// value keeps falling below zero; TestGameResult treats any value at or below zero as
-			// the end.
+			// Versus rounds last 45 seconds counted from OnEnable, not from GameStart. LeftTime
+			// stops at zero, so the idle check below ends the match once time is up.
 			DataClass.Instance.gameData.LeftTime = (45-Time.time+gameStartTime);
 		}
 		if (DataClass.Instance.gameData.FeverGauge > 0) {

@@ -535,9 +535,7 @@ public class Shop : MonoBehaviour {
         switch (currentTab)
         {
             case "ball":
-                // This lock test omits the unlockType == none case that the Update methods accept,
-                // so it can disagree with what the overlay shows.
-                if (!DataClass.Instance.userData.unlockedList.Contains(BallProperty.GetItemAt(ballIndex).serial) && BallProperty.GetItemAt(ballIndex).unlockCost.type != DCCostType.free)
+                if (!(DataClass.Instance.userData.IsUnlocked(BallProperty.GetItemAt(ballIndex).serial) || BallProperty.GetItemAt(ballIndex).unlockCost.type == DCCostType.free || BallProperty.GetItemAt(ballIndex).unlockCond.unlockType == UnlockType.none))
                 {
                     var showLock = GameObjectProvider.Instance.InstancePrefab("notice", null, "UIAnchor").GetComponent<Notice>();
                     showLock.Init(Localization.Get("lockItem"), "img-lock-deco", Localization.Get("lockItemDesc"), Localization.Get("ok"), null, null);
@@ -558,7 +556,7 @@ public class Shop : MonoBehaviour {
                 break;
 
             case "uniform":
-                if (!DataClass.Instance.userData.unlockedList.Contains(UniformProperty.GetItemAt(uniformIndex).serial) && UniformProperty.GetItemAt(uniformIndex).unlockCost.type != DCCostType.free)
+                if (!(DataClass.Instance.userData.IsUnlocked(UniformProperty.GetItemAt(uniformIndex).serial) || UniformProperty.GetItemAt(uniformIndex).unlockCost.type == DCCostType.free || UniformProperty.GetItemAt(uniformIndex).unlockCond.unlockType == UnlockType.none))
                 {
                     var showLock = GameObjectProvider.Instance.InstancePrefab("notice", null, "UIAnchor").GetComponent<Notice>();
                     showLock.Init(Localization.Get("lockItem"), "img-lock-deco", Localization.Get("lockItemDesc"), Localization.Get("ok"), null, null);
@@ -577,7 +575,7 @@ public class Shop : MonoBehaviour {
                 break;
 
             case "court":
-                if (!DataClass.Instance.userData.unlockedList.Contains(CourtProperty.GetItemAt(courtIndex).serial) && CourtProperty.GetItemAt(courtIndex).unlockCost.type != DCCostType.free)
+                if (!(DataClass.Instance.userData.IsUnlocked(CourtProperty.GetItemAt(courtIndex).serial) || CourtProperty.GetItemAt(courtIndex).unlockCost.type == DCCostType.free || CourtProperty.GetItemAt(courtIndex).unlockCond.unlockType == UnlockType.none))
                 {
                     var showLock = GameObjectProvider.Instance.InstancePrefab("notice", null, "UIAnchor").GetComponent<Notice>();
                     showLock.Init(Localization.Get("lockItem"), "img-lock-deco", Localization.Get("lockItemDesc"), Localization.Get("ok"), null, null);
@@ -596,7 +594,7 @@ public class Shop : MonoBehaviour {
                 break;
 
             case "player":
-                if (!DataClass.Instance.userData.unlockedList.Contains(PlayerModelProperty.GetItemAt(playerModelIndex).serial) && PlayerModelProperty.GetItemAt(playerModelIndex).unlockCost.type != DCCostType.free)
+                if (!(DataClass.Instance.userData.IsUnlocked(PlayerModelProperty.GetItemAt(playerModelIndex).serial) || PlayerModelProperty.GetItemAt(playerModelIndex).unlockCost.type == DCCostType.free || PlayerModelProperty.GetItemAt(playerModelIndex).unlockCond.unlockType == UnlockType.none))
                 {
                     var showLock = GameObjectProvider.Instance.InstancePrefab("notice", null, "UIAnchor").GetComponent<Notice>();
                     showLock.Init(Localization.Get("lockItem"), "img-lock-deco", Localization.Get("lockItemDesc"), Localization.Get("ok"), null, null);

@@ -1,0 +1,6 @@
+/// <summary>
+/// コートのカタログ
+/// </summary>
+[System.Serializable]
+public class CourtProperty : ItemProperty<CourtProperty> {
+}

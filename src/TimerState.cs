@@ -1,0 +1,7 @@
+/// <summary>
+/// タイマーの状態
+/// </summary>
+public enum TimerState {
+	Running,
+	Complete
+}

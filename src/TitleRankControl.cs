@@ -1,0 +1,19 @@
+using UnityEngine;
+
+/// <summary>
+/// タイトルのランク表示
+/// </summary>
+public class TitleRankControl : MonoBehaviour {
+
+	/// <summary>
+	/// サインイン中だけ見せるランク表示
+	/// </summary>
+	public GameObject rankDisplay;
+
+	/// <summary>
+	/// Shows the rank only while signed in.
+	/// </summary>
+	public void Refresh() {
+		rankDisplay.SetActive(GooglePlayConnection.state == GPConnectionState.STATE_CONNECTED);
+	}
+}
