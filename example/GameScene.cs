@@ -72,7 +72,7 @@ public class GameScene
 		// The court: where the player may stand, the goal and its triggers.
 		var position = Add("PositionData", root).AddComponent<PositionData>();
 		position.playerArea = new[] { Box("area1", position.transform, new Vector3(-10, 0, -20), new Vector3(8, 0, 6)),
-			Box("area2", position.transform, new Vector3(10, 0, -20), new Vector3(8, 0, 6)) };
+			Box("area2", position.transform, new Vector3(25, 0, -20), new Vector3(8, 0, 6)) };
 		position.ThreePtBallArea = new[] { Box("threePtArea", position.transform, new Vector3(0, 0, -25), new Vector3(20, 0, 2)) };
 		position.goalPoint = Add("goalPoint", position.transform, new Vector3(0, 10, 0)).transform;
 		position.goalLookAtPos = Add("goalLookAtPos", position.transform, new Vector3(0, 8, 0)).transform;
@@ -181,12 +181,13 @@ public class GameScene
 		return go;
 	}
 
-	/// <summary>An event camera: CamEvent switches the main camera off while it runs.</summary>
-	private GameObject EventCamera(string name, float despawnDelay)
+	/// <summary>An event camera; CamEvent (after the camera's own script) switches the main camera off while it runs.</summary>
+	private GameObject EventCamera<T>(string name, float despawnDelay, bool camEvent = true) where T : Component, new()
 	{
 		var go = Prefab(name);
 		go.AddComponent<Camera>();
-		go.AddComponent<CamEvent>();
+		go.AddComponent<T>();
+		if (camEvent) go.AddComponent<CamEvent>();
 		if (despawnDelay > 0) go.AddComponent<DCSimpleDespawn>().delay = despawnDelay;
 		return go;
 	}
@@ -222,13 +223,13 @@ public class GameScene
 			model.gameObject.AddComponent<ChangeUniform>().uniformRenderer = new[] {
 				Prefab("body", model.transform).AddComponent<SkinnedMeshRenderer>(), Prefab("shirt", model.transform).AddComponent<SkinnedMeshRenderer>() };
 		}
-		var post = EventCamera("postCam", 0).AddComponent<CameraAttachPost>();
+		var post = EventCamera<CameraAttachPost>("postCam", 0, false).GetComponent<CameraAttachPost>();
 		post.camObj = Prefab("cam", post.transform).transform;
 		post.duration = 2;
-		EventCamera("ballCamAnim", 2).AddComponent<CameraAttachToBall>();
-		EventCamera("ballCamAnim2", 0).AddComponent<CameraAttachToBall2>().duration = 2;
-		EventCamera("drinkCam", 2);
-		EventCamera("resultCam", 0);
+		EventCamera<CameraAttachToBall>("ballCamAnim", 2);
+		EventCamera<CameraAttachToBall2>("ballCamAnim2", 0).GetComponent<CameraAttachToBall2>().duration = 2;
+		EventCamera<AudioListener>("drinkCam", 2);
+		EventCamera<AudioListener>("resultCam", 0);
 		Prefab("obj-drink");
 
 		Dialog<Notice>("notice");
