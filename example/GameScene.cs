@@ -389,6 +389,8 @@ public class GameScene
 					game.StartResultAnim();
 					break;
 				case "end":
+					// The result screen (outside this code) pays the match's coins and saves.
+					DataClass.Instance.userData.CoinNum += DataClass.Instance.gameData.CoinGainNum;
 					DataClass.Instance.SaveUserData();
 					break;
 			}
@@ -414,17 +416,17 @@ public class GameScene
 		var data = DataClass.Instance;
 		var g = data.gameData = new GameData();
 		g.oldExp = data.userData.ExpNum;
+		// Only versus counts its time down; the others keep theirs above the idle check's 0.
+		g.LeftTime = mode == "versus" ? 45 : 60;
 		switch (mode)
 		{
 			case "versus":
 				g.currentGameType = GameType.VersusGame;
 				g.currentRound = figure ?? 0;
-				g.LeftTime = 45;
 				break;
 			case "arcade":
 				g.currentGameType = GameType.ArcadeGame;
 				g.TargetScore = figure ?? 10;
-				g.LeftTime = 60;
 				break;
 			default:
 				g.currentGameType = GameType.LastBallGame;
