@@ -33,6 +33,7 @@ public class GameScene
 	public GameScene()
 	{
 		HostLoop.Reset();
+		GooglePlayConnection.state = GPConnectionState.STATE_DISCONNECTED;
 		var scene = Add("Scene", null);
 		scene.SetActive(false);
 		prefabRoot = Add("Prefabs", null).transform;
@@ -283,6 +284,7 @@ public class GameScene
 		var control = Add(name, parent).AddComponent<DCCostControl>();
 		control.numText = Text(name + "Num", control.transform);
 		control.typeTab = Tab(name + "Type", control.transform, "freeIcon", "coinIcon", "bucksIcon");
+		foreach (var icon in control.typeTab.tabs) icon.AddComponent<Image>();
 		return control;
 	}
 
@@ -316,12 +318,13 @@ public class GameScene
 
 		var shop = Add("shop", root).AddComponent<Shop>();
 		shop.shopBtnTab = Tab("shopBtn", shop.transform, "buy", "use", "free");
-		shop.costControl = CostControl("price", shop.transform);
-		shop.unlockCostControl = CostControl("unlockPrice", shop.transform);
+		// The price sits on the buy button, the condition and the unlock price on the lock overlay.
+		shop.costControl = CostControl("price", shop.shopBtnTab.tabs[0].transform);
 		shop.itemNameText = Text("itemName", shop.transform);
 		shop.itemDescriptionText = Text("itemDescription", shop.transform);
 		shop.lockedDisplay = new[] { Add("lockOverlay", shop.transform) };
-		shop.itemUnlockText = Text("itemUnlock", shop.transform);
+		shop.unlockCostControl = CostControl("unlockPrice", shop.lockedDisplay[0].transform);
+		shop.itemUnlockText = Text("itemUnlock", shop.lockedDisplay[0].transform);
 
 		var tip = Add("tip", root).AddComponent<Tip>();
 		tip.dragTip = Add("dragTip", tip.transform);
@@ -400,6 +403,8 @@ public class GameScene
 	private void ShowScreens(string state)
 	{
 		var show = screens.TryGetValue(state, out var list) ? list : new string[0];
+		// The tips belong to the match that StartMatch opens them for; any change of screen closes them.
+		objects["tip"].SetActive(false);
 		foreach (var pair in screens)
 			foreach (var name in pair.Value)
 				if (Array.IndexOf(show, name) < 0) objects[name].SetActive(false);

@@ -29,7 +29,7 @@ public class Session
 	private static readonly string[] shownNames = { "title", "versusPrepare", "arcadePrepare", "lastBallPrepare", "shop", "creditShop",
 		"status", "playStatus", "tip", "dragTip", "versusTip", "arcadeTip", "lastBallTip", "energyUpMessage", "levelUp", "winMessage",
 		"loseMessage", "lose", "recordMessage", "recordFMessage", "enterCam", "lockOverlay", "buy", "use", "free", "connected",
-		"notConnected", "connecting", "freeBucks" };
+		"notConnected", "connecting", "rank", "freeBucks" };
 
 	public readonly GameScene scene = new GameScene();
 

@@ -11,6 +11,13 @@ public class TitleRankControl : MonoBehaviour {
 	public GameObject rankDisplay;
 
 	/// <summary>
+	/// Refreshed when shown, as GPLoginUI refreshes it only while it shows.
+	/// </summary>
+	void OnEnable() {
+		Refresh();
+	}
+
+	/// <summary>
 	/// Shows the rank only while signed in.
 	/// </summary>
 	public void Refresh() {

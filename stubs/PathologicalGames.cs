@@ -48,6 +48,7 @@ namespace PathologicalGames
 			var instance = (Transform)Instantiate(prefab, pos, rot);
 			prefabOf[instance] = prefab;
 			instance.SetParent(parent ?? transform);
+			instance.gameObject.SetActive(true);
 			return instance;
 		}
 
