@@ -15,9 +15,6 @@ namespace UnityEngine
 {
 	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
 
-	public class SerializeField : Attribute { }
-	public class HideInInspector : Attribute { }
-
 	/// <summary>Base of everything the engine owns; a destroyed object compares equal to null.</summary>
 	public class Object
 	{
@@ -254,11 +251,6 @@ namespace UnityEngine
 			return all.FirstOrDefault(g => g.tag == tag && g.activeInHierarchy);
 		}
 
-		public static GameObject Find(string name)
-		{
-			return all.FirstOrDefault(g => g.name == name && g.activeInHierarchy);
-		}
-
 		/// <summary>Copies a hierarchy; fields that point inside it are pointed at the copies.</summary>
 		internal static GameObject CloneTree(GameObject source, Dictionary<object, object> map)
 		{
@@ -416,7 +408,6 @@ namespace UnityEngine
 
 		public Transform parent { get { return parent_; } set { SetParent(value); } }
 		public int childCount { get { return children.Count; } }
-		public Transform GetChild(int index) { return children[index]; }
 		public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 
 		public void SetParent(Transform newParent, bool worldPositionStays = true)
@@ -453,7 +444,6 @@ namespace UnityEngine
 
 		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
 		public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
-		public Vector3 forward { get { return rotation * Vector3.forward; } }
 
 		public Vector3 TransformPoint(Vector3 point)
 		{
@@ -487,8 +477,6 @@ namespace UnityEngine
 			}
 			return t;
 		}
-
-		public Transform Find(string path) { return FindChild(path); }
 	}
 
 	[Serializable]
@@ -496,11 +484,7 @@ namespace UnityEngine
 	{
 		public float x, y;
 		public Vector2(float x, float y) { this.x = x; this.y = y; }
-		public static Vector2 zero { get { return new Vector2(0, 0); } }
-		public float magnitude { get { return (float)Math.Sqrt(x * x + y * y); } }
-		public static Vector2 operator +(Vector2 a, Vector2 b) { return new Vector2(a.x + b.x, a.y + b.y); }
 		public static Vector2 operator -(Vector2 a, Vector2 b) { return new Vector2(a.x - b.x, a.y - b.y); }
-		public static Vector2 operator *(Vector2 a, float d) { return new Vector2(a.x * d, a.y * d); }
 		public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0); }
 		public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
 		public override string ToString() { return string.Format(System.Globalization.CultureInfo.InvariantCulture, "({0:F2}, {1:F2})", x, y); }
@@ -651,38 +635,18 @@ namespace UnityEngine
 			var n = (float)Math.Sqrt(qx * qx + qy * qy + qz * qz + qw * qw);
 			return new Quaternion(qx / n, qy / n, qz / n, qw / n);
 		}
-
-		public static Quaternion Lerp(Quaternion a, Quaternion b, float t) { return Slerp(a, b, t); }
-	}
-
-	[Serializable]
-	public struct Color
-	{
-		public float r, g, b, a;
-		public Color(float r, float g, float b, float a = 1) { this.r = r; this.g = g; this.b = b; this.a = a; }
-		public static Color white { get { return new Color(1, 1, 1); } }
 	}
 
 	public static class Mathf
 	{
 		public const float PI = (float)Math.PI, Deg2Rad = PI / 180, Rad2Deg = 180 / PI;
 		public static float Sqrt(float f) { return (float)Math.Sqrt(f); }
-		public static float Abs(float f) { return Math.Abs(f); }
-		public static float Min(float a, float b) { return Math.Min(a, b); }
 		public static float Max(float a, float b) { return Math.Max(a, b); }
-		public static int Min(int a, int b) { return Math.Min(a, b); }
-		public static int Max(int a, int b) { return Math.Max(a, b); }
 		public static float Clamp(float v, float min, float max) { return v < min ? min : v > max ? max : v; }
-		public static int Clamp(int v, int min, int max) { return v < min ? min : v > max ? max : v; }
 		public static float Clamp01(float v) { return Clamp(v, 0, 1); }
 		public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
-		public static float MoveTowards(float current, float target, float maxDelta)
-		{
-			return Math.Abs(target - current) <= maxDelta ? target : current + Math.Sign(target - current) * maxDelta;
-		}
 		public static int FloorToInt(float f) { return (int)Math.Floor(f); }
 		public static int RoundToInt(float f) { return (int)Math.Round(f, MidpointRounding.ToEven); }
-		public static int CeilToInt(float f) { return (int)Math.Ceiling(f); }
 	}
 
 	public static class Random
@@ -708,9 +672,7 @@ namespace UnityEngine
 		public static float fixedDeltaTime = 0.02f;
 		public static float timeScale = 1;
 		public static float realtimeSinceStartup { get; internal set; }
-		public static float unscaledTime { get { return realtimeSinceStartup; } }
 		public static float unscaledDeltaTime { get; internal set; }
-		public static int frameCount { get; internal set; }
 	}
 
 	public static class Screen
@@ -750,7 +712,6 @@ namespace UnityEngine
 			Time.realtimeSinceStartup += seconds;
 			Time.deltaTime = Time.smoothDeltaTime = seconds * Time.timeScale;
 			Time.time += Time.deltaTime;
-			Time.frameCount++;
 			Input.NextFrame();
 			var behaviours = GameObject.all.ToArray().SelectMany(g => g.components.ToArray()).OfType<MonoBehaviour>().ToArray();
 			foreach (var b in behaviours)
@@ -849,7 +810,6 @@ namespace UnityEngine
 
 		public void SetFloat(string name, float value) { SetFloat(StringToHash(name), value); }
 		public void SetFloat(int id, float value) { floats[id] = value; }
-		public float GetFloat(string name) { return floats.TryGetValue(StringToHash(name), out var v) ? v : 0; }
 		public void SetTrigger(string name) { SetTrigger(StringToHash(name)); }
 		public void SetTrigger(int id) { triggers.Add(id); }
 		public void Play(string stateName) { this.stateName = stateName; }
@@ -866,9 +826,6 @@ namespace UnityEngine
 	public class ParticleSystem : Component
 	{
 		public float emissionRate;
-		public bool isPlaying;
-		public void Play() { isPlaying = true; }
-		public void Stop() { isPlaying = false; }
 		public void Clear() { }
 	}
 
@@ -899,7 +856,6 @@ namespace UnityEngine
 		public float pitch = 1, volume = 1;
 		public bool loop, isPlaying;
 		public void Play() { isPlaying = true; }
-		public void Stop() { isPlaying = false; }
 	}
 
 	public class Material : Object { }
@@ -957,16 +913,10 @@ namespace UnityEngine
 		public static void Reload() { values = null; }
 
 		public static bool HasKey(string key) { return Values.ContainsKey(key); }
-		public static void DeleteKey(string key) { Values.Remove(key); }
 		public static string GetString(string key, string defaultValue = "") { return Values.TryGetValue(key, out var v) ? v : defaultValue; }
 		public static void SetString(string key, string value) { Values[key] = value; }
 		public static int GetInt(string key, int defaultValue = 0) { return Values.TryGetValue(key, out var v) ? int.Parse(v) : defaultValue; }
 		public static void SetInt(string key, int value) { Values[key] = value.ToString(); }
-		public static float GetFloat(string key, float defaultValue = 0)
-		{
-			return Values.TryGetValue(key, out var v) ? float.Parse(v, System.Globalization.CultureInfo.InvariantCulture) : defaultValue;
-		}
-		public static void SetFloat(string key, float value) { Values[key] = value.ToString(System.Globalization.CultureInfo.InvariantCulture); }
 		public static void Save() { File.WriteAllText(path, JsonSerializer.Serialize(Values)); }
 	}
 
@@ -1004,7 +954,6 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static void Log(object message) { Console.WriteLine(message); }
-		public static void LogWarning(object message) { Console.WriteLine("warning: " + message); }
 		public static void LogError(object message) { Console.WriteLine("error: " + message); }
 	}
 }
@@ -1021,6 +970,4 @@ namespace UnityEngine.UI
 		public float fillAmount = 1;
 		public Sprite sprite;
 	}
-
-	public class Button : MonoBehaviour { }
 }
