@@ -167,10 +167,11 @@ public class GameScene
 		foreach (var prefab in byName) pool.prefabs.Add(prefabs.Find(p => p.name == prefab).transform);
 	}
 
-	private GameObject Prefab(string name, Transform parent = null)
+	/// <summary>A prefab: kept under the inactive root, copied by the pools and by InstancePrefab.</summary>
+	private GameObject Prefab(string name)
 	{
-		var go = Add(name, parent ?? prefabRoot);
-		if (parent == null) prefabs.Add(go);
+		var go = Add(name, prefabRoot);
+		prefabs.Add(go);
 		return go;
 	}
 
@@ -183,14 +184,11 @@ public class GameScene
 	}
 
 	/// <summary>An event camera; CamEvent (after the camera's own script) switches the main camera off while it runs.</summary>
-	private GameObject EventCamera<T>(string name, float despawnDelay, bool camEvent = true) where T : Component, new()
+	private void EventCamera(GameObject go, float despawnDelay, bool camEvent = true)
 	{
-		var go = Prefab(name);
 		go.AddComponent<Camera>();
-		go.AddComponent<T>();
 		if (camEvent) go.AddComponent<CamEvent>();
 		if (despawnDelay > 0) go.AddComponent<DCSimpleDespawn>().delay = despawnDelay;
-		return go;
 	}
 
 	private void BuildPrefabs()
@@ -213,24 +211,27 @@ public class GameScene
 		{
 			var model = Prefab(player).AddComponent<PlayerModelControl>();
 			model.anim = model.gameObject.AddComponent<Animator>();
-			model.ballAnchor = Prefab("ballAnchor", model.transform).transform;
+			model.ballAnchor = Add("ballAnchor", model.transform).transform;
 			model.ballAnchor.localPosition = new Vector3(0, 2, 0.5f);
-			model.drinkAnchor = Prefab("drinkAnchor", model.transform).transform;
-			var effects = Prefab("effects", model.transform).transform;
-			model.feverParticle = Prefab("feverParticle", effects).AddComponent<ParticleSystem>();
-			model.feverPtcStart = Prefab("feverPtcStart", effects);
-			model.feverPtcEnd = Prefab("feverPtcEnd", effects);
+			model.drinkAnchor = Add("drinkAnchor", model.transform).transform;
+			var effects = Add("effects", model.transform).transform;
+			model.feverParticle = Add("feverParticle", effects).AddComponent<ParticleSystem>();
+			model.feverPtcStart = Add("feverPtcStart", effects);
+			model.feverPtcEnd = Add("feverPtcEnd", effects);
 			model.feverPopEffect = feverPop;
 			model.gameObject.AddComponent<ChangeUniform>().uniformRenderer = new[] {
-				Prefab("body", model.transform).AddComponent<SkinnedMeshRenderer>(), Prefab("shirt", model.transform).AddComponent<SkinnedMeshRenderer>() };
+				Add("body", model.transform).AddComponent<SkinnedMeshRenderer>(), Add("shirt", model.transform).AddComponent<SkinnedMeshRenderer>() };
 		}
-		var post = EventCamera<CameraAttachPost>("postCam", 0, false).GetComponent<CameraAttachPost>();
-		post.camObj = Prefab("cam", post.transform).transform;
+		var post = Prefab("postCam").AddComponent<CameraAttachPost>();
+		post.camObj = Add("cam", post.transform).transform;
 		post.duration = 2;
-		EventCamera<CameraAttachToBall>("ballCamAnim", 2);
-		EventCamera<CameraAttachToBall2>("ballCamAnim2", 0).GetComponent<CameraAttachToBall2>().duration = 2;
-		EventCamera<AudioListener>("drinkCam", 2);
-		EventCamera<AudioListener>("resultCam", 0);
+		EventCamera(post.gameObject, 0, false);
+		EventCamera(Prefab("ballCamAnim").AddComponent<CameraAttachToBall>().gameObject, 2);
+		var ballCam2 = Prefab("ballCamAnim2").AddComponent<CameraAttachToBall2>();
+		ballCam2.duration = 2;
+		EventCamera(ballCam2.gameObject, 0);
+		EventCamera(Prefab("drinkCam"), 2);
+		EventCamera(Prefab("resultCam"), 0);
 		Prefab("obj-drink");
 
 		Dialog<Notice>("notice");
@@ -252,11 +253,11 @@ public class GameScene
 	{
 		var dialog = Prefab(name).AddComponent<T>();
 		dialog.titleText = Text("title", dialog.transform);
-		dialog.iconImage = Prefab("icon", dialog.transform).AddComponent<Image>();
+		dialog.iconImage = Add("icon", dialog.transform).AddComponent<Image>();
 		dialog.descriptionText = Text("description", dialog.transform);
-		dialog.okButton = Prefab("ok", dialog.transform);
+		dialog.okButton = Add("ok", dialog.transform);
 		dialog.okLabel = Text("okLabel", dialog.okButton.transform);
-		dialog.cancelButton = Prefab("cancel", dialog.transform);
+		dialog.cancelButton = Add("cancel", dialog.transform);
 		dialog.cancelLabel = Text("cancelLabel", dialog.cancelButton.transform);
 		return dialog;
 	}
