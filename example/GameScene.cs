@@ -410,6 +410,7 @@ public class GameScene
 			foreach (var name in pair.Value)
 				if (Array.IndexOf(show, name) < 0) objects[name].SetActive(false);
 		foreach (var name in show) objects[name].SetActive(true);
+		if (state.EndsWith("Prepare")) CameraControl.Instance.Startup("prepare");
 	}
 
 	/// <summary>

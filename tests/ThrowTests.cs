@@ -186,7 +186,9 @@ public class ThrowTests : SceneTest
 		Start("arcade");
 		Assert.False(DataClass.Instance.uiCam.GetComponent<AudioListener>().enabled);
 		Assert.True(DataClass.Instance.mainCam.GetComponent<AudioListener>().enabled);
-		Run("send mainFsm SendEvent END", "send mainFsm SendEvent SHOP");
+		Run("send mainFsm SendEvent END", "send mainFsm SendEvent VERSUS");
+		Assert.Equal(session.scene.objects["view0"].transform.position, CameraControl.Instance.camPosAnchor.position);
+		Run("send mainFsm SendEvent SHOP");
 		Assert.Equal(session.scene.objects["view1"].transform.position, CameraControl.Instance.camPosAnchor.position);
 		Run("send shop ButtonAct_Court", "wait 1");
 		Assert.Equal(session.scene.objects["view3"].transform.rotation, CameraControl.Instance.camRotAnchor.rotation);
