@@ -133,7 +133,8 @@ public class Session
 		Console.WriteLine("equipped: " + u.ballSerial + " " + u.uniformSerial + " " + u.modelSerial + " " + u.courtSerial
 			+ " | unlocked: " + string.Join(",", u.unlockedList) + " | bought: " + string.Join(",", u.purchasedItem));
 		Console.WriteLine("record: throws " + (int)u.gameRecord.throwNum + " goals " + (int)u.gameRecord.goalNum + " clean " + (int)u.gameRecord.cleanGoalNum
-			+ " | camera: " + (MainFsm.eventCamControlObj != null ? MainFsm.eventCamControlObj.name : Camera.main != null ? "main" : "none"));
+			+ " | camera: " + (MainFsm.eventCamControlObj != null ? MainFsm.eventCamControlObj.name : Camera.main != null ? "main"
+			: UnityEngine.Object.FindObjectOfType<CameraAttachPost>() != null ? "postCam" : "none"));
 		var showing = shownNames.Where(n => scene.objects[n].activeInHierarchy).ToList();
 		foreach (Transform dialog in scene.uiAnchor) showing.Add(dialog.name);
 		Console.WriteLine("showing: " + string.Join(", ", showing));
