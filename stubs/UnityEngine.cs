@@ -630,6 +630,7 @@ namespace UnityEngine
 		public static Quaternion Slerp(Quaternion a, Quaternion b, float t)
 		{
 			t = Mathf.Clamp01(t);
+			if (t == 1) return b;
 			var sign = a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w < 0 ? -1 : 1;
 			float qx = a.x + (sign * b.x - a.x) * t, qy = a.y + (sign * b.y - a.y) * t, qz = a.z + (sign * b.z - a.z) * t, qw = a.w + (sign * b.w - a.w) * t;
 			var n = (float)Math.Sqrt(qx * qx + qy * qy + qz * qz + qw * qw);
