@@ -32,8 +32,6 @@ namespace UnityEngine
 		public override bool Equals(object o) { return o is Object other ? this == other : o == null && this == null; }
 		public override int GetHashCode() { return base.GetHashCode(); }
 
-		public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
-
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
 		{
 			var go = original as GameObject ?? ((Component)original).gameObject;
@@ -757,7 +755,6 @@ namespace UnityEngine
 		public Collision(Collider collider) { this.collider = collider; }
 		public Collider collider { get; private set; }
 		public GameObject gameObject { get { return collider.gameObject; } }
-		public Transform transform { get { return collider.transform; } }
 	}
 
 	[Serializable]
