@@ -24,6 +24,9 @@ public class GameScene
 		{ "lastBall", new[] { "lastBall", "playStatus", "CameraControl" } },
 	};
 
+	/// <summary>The match's messages, which the game's code starts and the screens close.</summary>
+	private static readonly string[] messages = { "energyUpMessage", "levelUp", "winMessage", "loseMessage", "lose", "recordMessage", "recordFMessage" };
+
 	public readonly Dictionary<string, GameObject> objects = new Dictionary<string, GameObject>();
 	public PlayMakerFSM mainFsm;
 	public Transform uiAnchor;
@@ -96,8 +99,7 @@ public class GameScene
 		Add("cam", enterCam.transform);
 		enterCam.SetActive(false);
 		Add("readyGo", root);
-		foreach (var message in new[] { "energyUpMessage", "levelUp", "winMessage", "loseMessage", "lose", "recordMessage", "recordFMessage" })
-			Add(message, root).SetActive(false);
+		foreach (var message in messages) Add(message, root).SetActive(false);
 		Add("fingerPowerGauge", root).AddComponent<FingerPowerGauge>();
 		var prepare = Add("prepareModel", root).AddComponent<PrepareModel>();
 		prepare.ballAnchor = Add("previewBall", prepare.transform).transform;
@@ -404,8 +406,9 @@ public class GameScene
 	private void ShowScreens(string state)
 	{
 		var show = screens.TryGetValue(state, out var list) ? list : new string[0];
-		// The tips belong to the match that StartMatch opens them for; any change of screen closes them.
+		// The tips and messages belong to the match that opens them; any change of screen closes them.
 		objects["tip"].SetActive(false);
+		foreach (var name in messages) objects[name].SetActive(false);
 		foreach (var pair in screens)
 			foreach (var name in pair.Value)
 				if (Array.IndexOf(show, name) < 0) objects[name].SetActive(false);

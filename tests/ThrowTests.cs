@@ -153,14 +153,27 @@ public class ThrowTests : SceneTest
 	[Fact]
 	public void AVersusMatchEndsAtFortyFiveSecondsAndPlaysTheResult()
 	{
+		Start("versus");
+		Throw();
+		Run("contact GoalTop", "contact GoalBottom", "wait 48");
+		Assert.True(Shown("winMessage"));
+		Run("send mainFsm SendEvent END");
+		Assert.False(Shown("winMessage") || Shown("loseMessage") || Shown("lose"));
+
 		var game = Start("versus");
 		Run("wait 44");
 		Assert.Equal("throwingWait", game.fsm.ActiveStateName);
 		Run("wait 1.1");
 		Assert.Equal("result", game.fsm.ActiveStateName);
-		Assert.True(GameObjectProvider.Instance.GetObject("lose").activeSelf);
+		Assert.True(Shown("lose") && Shown("loseMessage"));
+		Assert.False(Shown("winMessage"));
 		Run("wait 3.1");
 		Assert.Equal("end", game.fsm.ActiveStateName);
+	}
+
+	private static bool Shown(string message)
+	{
+		return GameObjectProvider.Instance.GetObject(message).activeSelf;
 	}
 
 	[Fact]
