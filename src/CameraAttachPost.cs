@@ -40,7 +40,7 @@ public class CameraAttachPost : MonoBehaviour {
         isStart = true;
         ballObj = ball;
 
-        mainCam = Camera.main;
+        mainCam = MainFsm.mainCam;
         endTime = Time.time + duration;
         mainCam.gameObject.SetActive(false);
     }

@@ -14,7 +14,7 @@ public class CameraAttachToBall : MonoBehaviour {
     /// </summary>
     void OnEnable()
     {
-        mainCam = Camera.main;
+        mainCam = MainFsm.mainCam;
 
         gameAnchor = GameObject.FindGameObjectWithTag("GameAnchor");
 

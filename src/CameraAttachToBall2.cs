@@ -15,7 +15,7 @@ public class CameraAttachToBall2 : MonoBehaviour {
         isStart = true;
         endTime = Time.time + duration;
 
-        mainCam = Camera.main;
+        mainCam = MainFsm.mainCam;
 
         //ボールが来る先を見る
         post = PositionData.Instance.goalPoint;

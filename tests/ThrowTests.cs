@@ -77,14 +77,19 @@ public class ThrowTests : SceneTest
 	[Fact]
 	public void ASuperShotDoublesTheScoreAndAnEventCameraTakesOverOutsideVersus()
 	{
-		Start("arcade");
+		var game = Start("arcade");
 		Game.SuperShotPhase = 2;
 		var ball = Throw();
 		Assert.True(ball.isSuperShot);
 		Assert.Equal(0, Game.SuperShotPhase);
 		Assert.Null(Camera.main);
-		Run("contact GoalTop", "contact GoalBottom", "wait 3");
+		Run("contact GoalTop", "contact GoalBottom", "wait 0.3");
 		Assert.Equal(4, Game.CurrentScore);
+		// A second super shot while the first one's camera still runs is thrown too.
+		Game.SuperShotPhase = 2;
+		Assert.True(Throw().isSuperShot);
+		Assert.Equal("throwingWait", game.fsm.ActiveStateName);
+		Run("wait 6");
 		Assert.NotNull(Camera.main);
 
 		Start("versus");
