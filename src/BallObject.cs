@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using PathologicalGames;
 
@@ -355,7 +356,7 @@ public class BallObject : MonoBehaviour
     {
         // Only particle or DCSimpleDespawn children go back to the effect pool. Other children
         // stay attached.
-        foreach (Transform child in transform)
+        foreach (Transform child in transform.Cast<Transform>().ToArray())
         {
             if (child.GetComponent<ParticleSystem>() != null || child.GetComponent<DCSimpleDespawn>() != null)
             {

@@ -9,8 +9,6 @@ public class CamEvent : MonoBehaviour
     void OnEnable()
     {
         // Only one event camera is kept. The previous one is told to DetachCam, which despawns it.
-        MainFsm.mainCam.gameObject.SetActive(false);
-
         GameObject tempObj = MainFsm.eventCamControlObj;
         MainFsm.eventCamControlObj = this.gameObject;
 
@@ -18,6 +16,7 @@ public class CamEvent : MonoBehaviour
         {
             tempObj.SendMessage("DetachCam", SendMessageOptions.DontRequireReceiver);
         }
+        MainFsm.mainCam.gameObject.SetActive(false);
 
     }
 

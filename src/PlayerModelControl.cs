@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using PathologicalGames;
 
@@ -73,7 +74,7 @@ public class PlayerModelControl : MonoBehaviour {
     {
         // Only particle or DCSimpleDespawn children are returned to the pool. Anchors such as
         // ballAnchor stay.
-        foreach (Transform child in transform)
+        foreach (Transform child in transform.Cast<Transform>().ToArray())
         {
             if(child.GetComponent<ParticleSystem>() != null || child.GetComponent<DCSimpleDespawn>() != null)
             {

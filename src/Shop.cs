@@ -642,7 +642,7 @@ public class Shop : MonoBehaviour {
     {
         isStarted = false;
 
-        DataClass.Instance.SaveUserData();
+        if (DataClass.Instance != null) DataClass.Instance.SaveUserData();
 
     }
 

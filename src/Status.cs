@@ -38,8 +38,7 @@ public class Status : MonoBehaviour
 
         if (ADFreeBucksTimer.Instance != null)
         {
-            // These timer handlers are never removed in OnDisable, so each enable adds another
-            // subscription.
+            // Removed again in OnDisable, so each enable holds one subscription.
             ADFreeBucksTimer.Instance.OnTimerStart.OnAction += UpdateFreeBucksNext;
             ADFreeBucksTimer.Instance.OnTimerComplete.OnAction += UpdateFreeBucksNow;
 
@@ -61,6 +60,11 @@ public class Status : MonoBehaviour
         DataClass.Instance.userData.OnBucksNumChange.OnAction -= UpdateBucks;
         DataClass.Instance.userData.OnLevelNumChange.OnAction -= UpdateLevel;
         DataClass.Instance.userData.OnExpNumChange.OnAction -= UpdateExpGauge;
+        if (ADFreeBucksTimer.Instance != null)
+        {
+            ADFreeBucksTimer.Instance.OnTimerStart.OnAction -= UpdateFreeBucksNext;
+            ADFreeBucksTimer.Instance.OnTimerComplete.OnAction -= UpdateFreeBucksNow;
+        }
     }
 
     void UpdateFreeBucksNow()

@@ -406,7 +406,8 @@ namespace UnityEngine
 
 		public Transform parent { get { return parent_; } set { SetParent(value); } }
 		public int childCount { get { return children.Count; } }
-		public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
+		/// <summary>Walks the live child list by index, as the engine does.</summary>
+		public IEnumerator GetEnumerator() { for (var i = 0; i < children.Count; i++) yield return children[i]; }
 
 		public void SetParent(Transform newParent, bool worldPositionStays = true)
 		{

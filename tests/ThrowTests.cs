@@ -92,10 +92,17 @@ public class ThrowTests : SceneTest
 		Run("wait 6");
 		Assert.NotNull(Camera.main);
 
-		Start("versus");
+		game = Start("versus");
 		Game.SuperShotPhase = 2;
-		Assert.True(Throw().isSuperShot);
+		Game.isFeverMode = 1;
+		ball = Throw();
+		Assert.True(ball.isSuperShot);
 		Assert.NotNull(Camera.main);
+		// The reused ball sheds both its fever and super-shot particles.
+		ball.BallDespawn();
+		Run("wait 1.5");
+		Assert.Same(ball, game.modelControl.ballAnchor.GetComponentInChildren<BallObject>());
+		Assert.Equal(0, ball.transform.childCount);
 	}
 
 	[Fact]
@@ -123,6 +130,7 @@ public class ThrowTests : SceneTest
 		game.DrinkSoda();
 		Assert.NotSame(first, MainFsm.eventCamControlObj);
 		Assert.False(first.activeSelf);
+		Assert.Null(Camera.main);
 		Run("wait 2.5");
 		Assert.Null(MainFsm.eventCamControlObj);
 		Assert.NotNull(Camera.main);
