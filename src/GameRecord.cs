@@ -1,6 +1,5 @@
 using UnityEngine;
 using CodeStage.AntiCheat.ObscuredTypes;
-using BlackJack;
 
 /// <summary>
 /// Serializable so Unity can persist the record; each field is an ObscuredInt, so values are held

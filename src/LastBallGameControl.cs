@@ -1,5 +1,4 @@
 using UnityEngine;
-using DG.Tweening;
 using System;
 using CodeStage.AntiCheat.ObscuredTypes;
 public class LastBallGameControl : GameControl {
