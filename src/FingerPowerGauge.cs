@@ -54,7 +54,7 @@ public class FingerPowerGauge : MonoBehaviour {
 			} else {
 				OnFingerRealease.doAction(new Vector2(pos.x / Screen.width, pos.y / Screen.height) - endPoint);
 			}
-		} else if (Time.time - startTime > (float)DataClass.Instance.gameData.throwDurarion) {
+		} else if (Time.time - startTime > DataClass.Instance.gameData.throwDurarion) {
 			isHolding = false;
 			OnControlCancel.doAction();
 		}

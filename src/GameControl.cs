@@ -142,7 +142,7 @@ public class GameControl : MonoBehaviour {
 	public void PlayerPosInit() {
 		// Moves the player only when the throw count is a multiple of 6, including 0 at round
 		// start.
-		if (((int) DataClass.Instance.gameData.throwBall)%6 == 0) {
+		if (DataClass.Instance.gameData.throwBall%6 == 0) {
 			PositionMove();
 		}
 	}
@@ -297,13 +297,13 @@ public class GameControl : MonoBehaviour {
 
 	public virtual void FatigueDecrease () {
 		// Fatigue drops by five times the curve value at the current round.
-		DataClass.Instance.gameData.CurrentFatigue -= DataClass.Instance.appData.fatigueDecPerRoundCurve.Evaluate((int)DataClass.Instance.gameData.currentRound)*5;
+		DataClass.Instance.gameData.CurrentFatigue -= DataClass.Instance.appData.fatigueDecPerRoundCurve.Evaluate(DataClass.Instance.gameData.currentRound)*5;
 	}
 
 	public virtual void ThrowBall() {
 		DCUtility.soundPop("throw",modelControl.transform.position, false);
 		AttachBall();
-		GetBall().Init(PositionData.Instance.GetGoalInPos(), GetBallControlVector(), (int)DataClass.Instance.gameData.isFeverMode > 0,(int)DataClass.Instance.gameData.superShotPhase>0,false);
+		GetBall().Init(PositionData.Instance.GetGoalInPos(), GetBallControlVector(), DataClass.Instance.gameData.isFeverMode > 0,DataClass.Instance.gameData.superShotPhase>0,false);
 		if (DataClass.Instance.gameData.SuperShotPhase > 0) {
 			DataClass.Instance.gameData.SuperShotPhase = 0;
 			DCUtility.soundPop("powerThrow",modelControl.transform.position, false);
@@ -408,7 +408,7 @@ public class GameControl : MonoBehaviour {
 		// counts only gain since the last level up.
 		DataClass.Instance.gameData.ExpGainNum = Mathf.FloorToInt(DataClass.Instance.gameData.expRealGainResetableNum*DataClass.Instance.appData.expStatMultiplyCurve.Evaluate(DataClass.Instance.userData.userStat.exp)*DataClass.Instance.userData.GetItemAbilityMagnitude(ItemAbilityType.GetExp));
 
-		DataClass.Instance.userData.ExpNum = (int)DataClass.Instance.gameData.oldExp + DataClass.Instance.gameData.ExpGainNum;
+		DataClass.Instance.userData.ExpNum = DataClass.Instance.gameData.oldExp + DataClass.Instance.gameData.ExpGainNum;
 	}
 
 	public virtual void GoalEvent(BallObject ball) {
@@ -418,7 +418,7 @@ public class GameControl : MonoBehaviour {
 			// At 0.075 per goal the rival needs 14 straight goals to pass 1 (13 gives 0.975);
 			// clean goals at 0.12 need 9.
 			DataClass.Instance.gameData.rivalFever += 0.075f;
-			if ((int) DataClass.Instance.gameData.isRivalFever == 0 && (float) DataClass.Instance.gameData.rivalFever > 1)
+			if (DataClass.Instance.gameData.isRivalFever == 0 && DataClass.Instance.gameData.rivalFever > 1)
 				DataClass.Instance.gameData.isRivalFever = 1;
 		} else {
 			UpdateReward(5,2);
@@ -443,7 +443,7 @@ public class GameControl : MonoBehaviour {
 			DataClass.Instance.gameData.TargetScore += 2 * DataClass.Instance.gameData.RivalScoreMultiple * (ball.isFever ? 2 : 1) * (ball.isSuperShot ? 2 : 1);
 			DataClass.Instance.gameData.RivalCombo++;
 			DataClass.Instance.gameData.rivalFever += 0.12f;
-			if ((int) DataClass.Instance.gameData.isRivalFever == 0 && (float) DataClass.Instance.gameData.rivalFever > 1)
+			if (DataClass.Instance.gameData.isRivalFever == 0 && DataClass.Instance.gameData.rivalFever > 1)
 				DataClass.Instance.gameData.isRivalFever = 1;
 		} else {
 			UpdateReward(5,2);
@@ -484,13 +484,13 @@ public class GameControl : MonoBehaviour {
 		if (DataClass.Instance.gameData.FeverGauge > 0) {
 			// Drains 0.01 per second normally and 15 times faster (0.15 per second) during fever
 			// mode.
-			DataClass.Instance.gameData.FeverGauge -= Time.smoothDeltaTime*0.01f*((int)DataClass.Instance.gameData.isFeverMode>0?15:1);
+			DataClass.Instance.gameData.FeverGauge -= Time.smoothDeltaTime*0.01f*(DataClass.Instance.gameData.isFeverMode>0?15:1);
 		}
-		if ((int) DataClass.Instance.gameData.isRivalFever > 0) {
+		if (DataClass.Instance.gameData.isRivalFever > 0) {
 			// Rival fever drains at 0.15 per second and only starts once rivalFever passes 1, so
 			// it runs about 6.7 seconds before both values are reset to zero.
 			DataClass.Instance.gameData.rivalFever -= Time.smoothDeltaTime * 0.01f * 15;
-			if ((float) DataClass.Instance.gameData.rivalFever < 0) {
+			if (DataClass.Instance.gameData.rivalFever < 0) {
 				DataClass.Instance.gameData.rivalFever = 0;
 				DataClass.Instance.gameData.isRivalFever = 0;
 			}
@@ -502,7 +502,7 @@ public class GameControl : MonoBehaviour {
 		var offsetFactor = DataClass.Instance.gameData.releaseOffsetFromEndPoint;
 		// A larger ExpandTargetArea magnitude shrinks the deviation. Example: offset (0.1, 0),
 		// difficulty 1, magnitude 2 gives (10, 0, 0).
-		return new Vector3(offsetFactor.x * 200, offsetFactor.y * 200, 0)*(float)DataClass.Instance.gameData.difficulty/DataClass.Instance.userData.GetItemAbilityMagnitude(ItemAbilityType.ExpandTargetArea);
+		return new Vector3(offsetFactor.x * 200, offsetFactor.y * 200, 0)*DataClass.Instance.gameData.difficulty/DataClass.Instance.userData.GetItemAbilityMagnitude(ItemAbilityType.ExpandTargetArea);
 	}
 
 	private void FeverStart() {

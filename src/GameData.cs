@@ -60,10 +60,10 @@ public class GameData {
 		get { return feverGauge; }
 		set {
 			feverGauge = Mathf.Clamp01(value);
-			if (feverGauge >= 1 && (int)isFeverMode == 0) {
+			if (feverGauge >= 1 && isFeverMode == 0) {
 				isFeverMode = 1;
 				OnFeverStart.doAction();
-			} else if (feverGauge <= 0 && (int)isFeverMode > 0) {
+			} else if (feverGauge <= 0 && isFeverMode > 0) {
 				isFeverMode = 0;
 				OnFeverEnd.doAction();
 			}

@@ -1,17 +1,16 @@
 using UnityEngine;
 using System;
-using CodeStage.AntiCheat.ObscuredTypes;
 public class LastBallGameControl : GameControl {
 
 	public override int GameIsWin()
 	{
 		GameData gameData = DataClass.Instance.gameData;
-		if (gameData.CurrentScore > (int)DataClass.Instance.userData.gameRecord.lastBallGameBestScore)
+		if (gameData.CurrentScore > DataClass.Instance.userData.gameRecord.lastBallGameBestScore)
 		{
 			//得分大于最好成绩，破纪录；
 			return 0;
 		}
-		else if (gameData.CurrentScore == (int)DataClass.Instance.userData.gameRecord.lastBallGameBestScore)
+		else if (gameData.CurrentScore == DataClass.Instance.userData.gameRecord.lastBallGameBestScore)
 		{
 			//得分等于最好成绩，再次成功；
 			return 2;
@@ -27,16 +26,16 @@ public class LastBallGameControl : GameControl {
 	{
 		GameData gameData = DataClass.Instance.gameData;
 		// Curves are sampled with goalBall as it stands before base.GoalEvent runs.
-		gameData.difficulty = (ObscuredFloat)DataClass.Instance.appData.difficultyCurve.Evaluate (gameData.goalBall);
-		gameData.throwDurarion = (ObscuredFloat)DataClass.Instance.appData.throwDurarionCurve.Evaluate (gameData.goalBall);
+		gameData.difficulty = DataClass.Instance.appData.difficultyCurve.Evaluate (gameData.goalBall);
+		gameData.throwDurarion = DataClass.Instance.appData.throwDurarionCurve.Evaluate (gameData.goalBall);
 		base.GoalEvent (ball);
 	}
 
 	public override void CleanGoalEvent (BallObject ball)
 	{
 		GameData gameData = DataClass.Instance.gameData;
-		gameData.difficulty = (ObscuredFloat)DataClass.Instance.appData.difficultyCurve.Evaluate (gameData.goalBall);
-		gameData.throwDurarion = (ObscuredFloat)DataClass.Instance.appData.throwDurarionCurve.Evaluate (gameData.goalBall);
+		gameData.difficulty = DataClass.Instance.appData.difficultyCurve.Evaluate (gameData.goalBall);
+		gameData.throwDurarion = DataClass.Instance.appData.throwDurarionCurve.Evaluate (gameData.goalBall);
 		base.CleanGoalEvent (ball);
 	}
 

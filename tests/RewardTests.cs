@@ -130,7 +130,7 @@ public class RewardTests : SceneTest
 		Goal();
 		Goal();
 		Assert.True((float)Game.difficulty > 1);
-		Assert.True((float)Game.throwDurarion < 3);
+		Assert.True(Game.throwDurarion < 3);
 		Throw();
 		Run("wait 6");
 		Assert.Equal(1, Game.LeftBall);
