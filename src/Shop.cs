@@ -472,7 +472,7 @@ public class Shop : MonoBehaviour {
                 cost = BallProperty.GetItemAt(ballIndex).unlockCost;
                 // ConsumeCost returns false when the player cannot pay; in that case nothing is
                 // added and the not-enough notice appears below.
-                if ((DataClass.Instance.userData.ConsumeCost(cost)))
+                if (DataClass.Instance.userData.ConsumeCost(cost))
                 {
                     DataClass.Instance.userData.unlockedList.Add(BallProperty.GetItemAt(ballIndex).serial);
                     var notice = GameObjectProvider.Instance.InstancePrefab("dlgUnlockBall", null, "UIAnchor").GetComponent<NoticeBallUnlock>();
@@ -484,7 +484,7 @@ public class Shop : MonoBehaviour {
 
             case "uniform":
                 cost = UniformProperty.GetItemAt(uniformIndex).unlockCost;
-                if ((DataClass.Instance.userData.ConsumeCost(cost)))
+                if (DataClass.Instance.userData.ConsumeCost(cost))
                 {
                     DataClass.Instance.userData.unlockedList.Add(UniformProperty.GetItemAt(uniformIndex).serial);
                     var notice = GameObjectProvider.Instance.InstancePrefab("dlgUnlockUniform", null, "UIAnchor").GetComponent<NoticeUniformUnlock>();
@@ -496,7 +496,7 @@ public class Shop : MonoBehaviour {
 
             case "court":
                 cost = CourtProperty.GetItemAt(courtIndex).unlockCost;
-                if ((DataClass.Instance.userData.ConsumeCost(cost)))
+                if (DataClass.Instance.userData.ConsumeCost(cost))
                 {
                     DataClass.Instance.userData.unlockedList.Add(CourtProperty.GetItemAt(courtIndex).serial);
                     var notice = GameObjectProvider.Instance.InstancePrefab("dlgUnlockBG", null, "UIAnchor").GetComponent<NoticeBGUnlock>();
@@ -507,7 +507,7 @@ public class Shop : MonoBehaviour {
 
             case "player":
                 cost = PlayerModelProperty.GetItemAt(playerModelIndex).unlockCost;
-                if ((DataClass.Instance.userData.ConsumeCost(cost)))
+                if (DataClass.Instance.userData.ConsumeCost(cost))
                 {
                     DataClass.Instance.userData.unlockedList.Add(PlayerModelProperty.GetItemAt(playerModelIndex).serial);
                     var notice = GameObjectProvider.Instance.InstancePrefab("dlgUnlockPlayer", null, "UIAnchor").GetComponent<NoticePlayerUnlock>();
@@ -543,7 +543,7 @@ public class Shop : MonoBehaviour {
                 }
 
                 cost = BallProperty.GetItemAt(ballIndex).cost;
-                if ((DataClass.Instance.userData.ConsumeCost(BallProperty.GetItemAt(ballIndex).cost)))
+                if (DataClass.Instance.userData.ConsumeCost(cost))
                 {
                     DataClass.Instance.userData.purchasedItem.Add(BallProperty.GetItemAt(ballIndex).serial);
                     DCUtility.soundPopAtOrigin("up");
@@ -564,7 +564,7 @@ public class Shop : MonoBehaviour {
                 }
 
                 cost = UniformProperty.GetItemAt(uniformIndex).cost;
-                if ((DataClass.Instance.userData.ConsumeCost(cost)))
+                if (DataClass.Instance.userData.ConsumeCost(cost))
                 {
                     DataClass.Instance.userData.purchasedItem.Add(UniformProperty.GetItemAt(uniformIndex).serial);
                     DCUtility.soundPopAtOrigin("up");
@@ -583,7 +583,7 @@ public class Shop : MonoBehaviour {
                 }
 
                 cost = CourtProperty.GetItemAt(courtIndex).cost;
-                if ((DataClass.Instance.userData.ConsumeCost(cost)))
+                if (DataClass.Instance.userData.ConsumeCost(cost))
                 {
                     DataClass.Instance.userData.purchasedItem.Add(CourtProperty.GetItemAt(courtIndex).serial);
                     DCUtility.soundPopAtOrigin("up");
@@ -602,7 +602,7 @@ public class Shop : MonoBehaviour {
                 }
 
                 cost = PlayerModelProperty.GetItemAt(playerModelIndex).cost;
-                if ((DataClass.Instance.userData.ConsumeCost(cost)))
+                if (DataClass.Instance.userData.ConsumeCost(cost))
                 {
                     DataClass.Instance.userData.purchasedItem.Add(PlayerModelProperty.GetItemAt(playerModelIndex).serial);
                     DCUtility.soundPopAtOrigin("up");
