@@ -107,9 +107,7 @@ public class CameraControl : DCObject
     {
         base.Startup();
 
-        object param = arg;
-
-        string stateName = param as string;
+        string stateName = arg as string;
         switch (stateName)
         {
             case "prepare":

@@ -78,7 +78,7 @@ public class GameControl : MonoBehaviour {
 		playerAnchor.rotation = PositionData.Instance.playerEnterPos.rotation;
 		
 		// The int overload yields 0, 1 or 2, giving blend values 0, 0.5 or 1.
-		modelControl.anim.SetFloat("enterRandom",0.5f * Random.Range(0,3));
+		modelControl.anim.SetFloat(enterRandomHash,0.5f * Random.Range(0,3));
 		modelControl.anim.Play("gameEnter");
 		modelControl.anim.SetTrigger(winFaceTriggerHash);
 
@@ -148,9 +148,8 @@ public class GameControl : MonoBehaviour {
 	}
 
 	public virtual void PositionMove() {
-		var pos = Vector3.zero;
 		var i = 0;
-		pos = PositionData.Instance.GetRandomPlayerPos();
+		var pos = PositionData.Instance.GetRandomPlayerPos();
 		if (VersusRivalControl.Instance != null) {
 			// Tries up to 100 random spots more than 20 units from the rival; after that the last
 			// spot is used even if it is closer.
