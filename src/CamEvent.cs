@@ -9,12 +9,12 @@ public class CamEvent : MonoBehaviour
     void OnEnable()
     {
         // Only one event camera is kept. The previous one is told to DetachCam, which despawns it.
-        GameObject tempObj = MainFsm.eventCamControlObj;
+        GameObject previousEventCam = MainFsm.eventCamControlObj;
         MainFsm.eventCamControlObj = this.gameObject;
 
-        if (tempObj != null)
+        if (previousEventCam != null)
         {
-            tempObj.SendMessage("DetachCam", SendMessageOptions.DontRequireReceiver);
+            previousEventCam.SendMessage("DetachCam", SendMessageOptions.DontRequireReceiver);
         }
         MainFsm.mainCam.gameObject.SetActive(false);
 
