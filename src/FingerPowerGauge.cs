@@ -8,12 +8,12 @@ public class FingerPowerGauge : MonoBehaviour {
 	/// <summary>
 	/// 指を置いた
 	/// </summary>
-	public DCAction OnFingetStart;
+	public DCAction OnFingerStart;
 
 	/// <summary>
 	/// 指を離した(終点からのずれ、画面比率)
 	/// </summary>
-	public DCAction<Vector2> OnFingerRealease;
+	public DCAction<Vector2> OnFingerRelease;
 
 	/// <summary>
 	/// 操作の取り消し
@@ -41,7 +41,7 @@ public class FingerPowerGauge : MonoBehaviour {
 			isHolding = true;
 			startPoint = Input.mousePosition;
 			startTime = Time.time;
-			OnFingetStart.doAction();
+			OnFingerStart.doAction();
 			return;
 		}
 		if (!isHolding) return;
@@ -52,7 +52,7 @@ public class FingerPowerGauge : MonoBehaviour {
 			if (pos.y <= startPoint.y) {
 				OnControlCancel.doAction();
 			} else {
-				OnFingerRealease.doAction(new Vector2(pos.x / Screen.width, pos.y / Screen.height) - endPoint);
+				OnFingerRelease.doAction(new Vector2(pos.x / Screen.width, pos.y / Screen.height) - endPoint);
 			}
 		} else if (Time.time - startTime > DataClass.Instance.gameData.throwDurarion) {
 			isHolding = false;

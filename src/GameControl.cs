@@ -343,19 +343,19 @@ public class GameControl : MonoBehaviour {
 		gameStartTime = Time.time;
 		StopAllCoroutines();
 		DataClass.Instance.gameControl = this;
-		GameObjectProvider.Instance.GetObject("fingerPowerGauge").GetComponent<FingerPowerGauge>().OnFingetStart.OnAction +=
+		GameObjectProvider.Instance.GetObject("fingerPowerGauge").GetComponent<FingerPowerGauge>().OnFingerStart.OnAction +=
 			ThrowingWait;
-		GameObjectProvider.Instance.GetObject("fingerPowerGauge").GetComponent<FingerPowerGauge>().OnFingerRealease.OnAction +=
+		GameObjectProvider.Instance.GetObject("fingerPowerGauge").GetComponent<FingerPowerGauge>().OnFingerRelease.OnAction +=
 			ThrowingStart;
 		GameObjectProvider.Instance.GetObject("fingerPowerGauge").GetComponent<FingerPowerGauge>().OnControlCancel.OnAction += ThrowCancel;
 		
-		DataClass.Instance.userData.OnLevelNumChange.OnAction += UpdateLeveChange;
+		DataClass.Instance.userData.OnLevelNumChange.OnAction += UpdateLevelChange;
 		
 		DataClass.Instance.gameData.OnFeverStart.OnAction += FeverStart;
 		DataClass.Instance.gameData.OnFeverEnd.OnAction += FeverEnd;
 	}
 
-	private void UpdateLeveChange (int num) {
+	private void UpdateLevelChange (int num) {
 		GameObjectProvider.Instance.StartupObject("levelUp");
 		// Restarts the level's experience base so the next ExpNum starts from the new level.
 		DataClass.Instance.gameData.oldExp = 0;
@@ -374,14 +374,14 @@ public class GameControl : MonoBehaviour {
 		// Lookup failures are swallowed so the remaining unsubscriptions and player removal still
 		// run.
 		try {
-			GameObjectProvider.Instance.GetObject("fingerPowerGauge").GetComponent<FingerPowerGauge>().OnFingetStart.OnAction -=
+			GameObjectProvider.Instance.GetObject("fingerPowerGauge").GetComponent<FingerPowerGauge>().OnFingerStart.OnAction -=
 				ThrowingWait;
-			GameObjectProvider.Instance.GetObject("fingerPowerGauge").GetComponent<FingerPowerGauge>().OnFingerRealease.OnAction -=
+			GameObjectProvider.Instance.GetObject("fingerPowerGauge").GetComponent<FingerPowerGauge>().OnFingerRelease.OnAction -=
 				ThrowingStart;
 			GameObjectProvider.Instance.GetObject("fingerPowerGauge").GetComponent<FingerPowerGauge>().OnControlCancel.OnAction -= ThrowCancel;
 		} catch {
 		}
-		DataClass.Instance.userData.OnLevelNumChange.OnAction -= UpdateLeveChange;
+		DataClass.Instance.userData.OnLevelNumChange.OnAction -= UpdateLevelChange;
 		DataClass.Instance.gameData.OnFeverStart.OnAction -= FeverStart;
 		DataClass.Instance.gameData.OnFeverEnd.OnAction -= FeverEnd;
 		try {
@@ -403,7 +403,7 @@ public class GameControl : MonoBehaviour {
 		if(DataClass.Instance.userData.LevelNum>=100)return;
 		g.expRealGainNum += exp;
 		g.expRealGainResetableNum += exp;
-		// Uses the resettable total, which UpdateLeveChange zeroes together with oldExp, so ExpNum
+		// Uses the resettable total, which UpdateLevelChange zeroes together with oldExp, so ExpNum
 		// counts only gain since the last level up.
 		DataClass.Instance.gameData.ExpGainNum = Mathf.FloorToInt(DataClass.Instance.gameData.expRealGainResetableNum*DataClass.Instance.appData.expStatMultiplyCurve.Evaluate(DataClass.Instance.userData.userStat.exp)*DataClass.Instance.userData.GetItemAbilityMagnitude(ItemAbilityType.GetExp));
 
